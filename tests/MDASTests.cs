@@ -123,7 +123,9 @@ namespace MDAS.Tests
         {
             using (MDAS mdas = Open(out _))
             {
-                Assert.Equal(new[] { 2, 1, 0 }, new[] { "0", "0", "0" }.Select(pin => AuthenticateWithPin(mdas, pin).resultException.retry));
+                // A right PIN gives the tries back; three wrong ones in a row block it.
+                Assert.Equal(new[] { 2, 1, 0, 2, 1, 0 },
+                             new[] { "0", "0", "1234", "0", "0", "0" }.Select(pin => AuthenticateWithPin(mdas, pin).resultException.retry));
                 Assert.Equal("blocked", AuthenticateWithPin(mdas, "1234").resultException.cause);
 
                 Credentials credentials = new Credentials();
