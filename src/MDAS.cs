@@ -475,12 +475,12 @@ namespace MDAS
             if (disposing)
             {
               // Runs before either delete, while the module and client handles are still live.
-              ReleaseMDAS(Module, mdis_client_sdk);
+              if (Module != IntPtr.Zero) { ReleaseMDAS(Module, mdis_client_sdk); }
 
               // The module is deleted before the helper, although the helper was built from the
-              // module's client.
-              if (Module != IntPtr.Zero) { DeleteMDAS(Module); }
-              if (mdisHelper != IntPtr.Zero) { DeleteHelper(mdisHelper); }
+              // module's client. Each handle is zeroed once deleted, so a second Dispose frees nothing.
+              if (Module != IntPtr.Zero) { DeleteMDAS(Module); Module = IntPtr.Zero; mdis_client_sdk = IntPtr.Zero; }
+              if (mdisHelper != IntPtr.Zero) { DeleteHelper(mdisHelper); mdisHelper = IntPtr.Zero; }
             }
         }
 

@@ -42,6 +42,9 @@ namespace MDAS.Tests
             {
                 Assert.Equal(InitializeResult.ResultType.SUCCESS, result.resultType);
                 Assert.Equal("", result.resultException.cause);
+
+                // Disposed here and again by using: the second call must not free the handles again.
+                mdas.Dispose();
             }
         }
 
