@@ -23,9 +23,8 @@ namespace MDAS
         /// </summary>
         public AuthenticationException()
         {
-            String def = "";
-            this.message = def;
-            this.code = def;
+            this.message = "";
+            this.code = "";
         }
     }
 }

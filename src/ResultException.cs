@@ -33,10 +33,9 @@ namespace MDAS
         /// </summary>
         public ResultException()
         {
-            String def = "";
-            this.cause = def;
-            this.category = def;
-            this.field = def;
+            this.cause = "";
+            this.category = "";
+            this.field = "";
         }
     }
 }

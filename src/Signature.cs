@@ -64,14 +64,13 @@ namespace MDAS
         /// </summary>
         public Signature()
         {
-            String def = "";
-            this.signatureAlgorithm = def;
-            this.hashAlgorithm = def;
-            this.algorithmVersion = def;
-            this.CACertificate = def;
-            this.endCertificate = def;
-            this.signatureValue = def;
-            this.DomainParameters = def;
+            this.signatureAlgorithm = "";
+            this.hashAlgorithm = "";
+            this.algorithmVersion = "";
+            this.CACertificate = "";
+            this.endCertificate = "";
+            this.signatureValue = "";
+            this.DomainParameters = "";
         }
     }
 }
