@@ -497,9 +497,7 @@ namespace MDAS
             // The argument is passed by ref on this method's own parameter copy. If it is
             // replaced, the caller's variable does not change, but field changes on the same
             // object stay visible.
-            InitializeResult returnValue = Initialize(mdisHelper, ref deviceInfo, ref serverAddress, ref uiOption);
-
-            return returnValue;
+            return Initialize(mdisHelper, ref deviceInfo, ref serverAddress, ref uiOption);
         }
 
         public AuthenticationResult authenticate_v1(LevelOfAssurance LOA,
@@ -508,16 +506,12 @@ namespace MDAS
                                                     SPSignature signature)
         {
             // The same ref rule applies. Caller variables keep their original references.
-            AuthenticationResult returnValue = Authenticate(mdisHelper, ref LOA, ref credentials, ref scope, ref signature);
-
-            return returnValue;
+            return Authenticate(mdisHelper, ref LOA, ref credentials, ref scope, ref signature);
         }
 
         public FingerIndexResult getMocFingerIndex_v1()
         {
-            FingerIndexResult returnValue = getMOCFingerIndex(mdisHelper);
-
-            return returnValue;
+            return getMOCFingerIndex(mdisHelper);
         }
 
         public SignatureResult sign_v1(string toBeSignedData,
@@ -526,24 +520,19 @@ namespace MDAS
                                               SPSignature signature)
         {
             // The same ref rule applies, including for toBeSignedData.
-            SignatureResult returnVal = Sign(mdisHelper, ref toBeSignedData, ref credentials, ref typeOfSignature, ref signature);
-            return returnVal;
+            return Sign(mdisHelper, ref toBeSignedData, ref credentials, ref typeOfSignature, ref signature);
         }
 
         public ChangePINResult changePin_v1(PINType pinType, string OldPin, string NewPin, SPSignature signature)
         {
             // pinType goes by value. The PIN strings go by ref on local copies, so the caller's
             // strings stay as they were.
-            ChangePINResult returnValue = ChangePIN(mdisHelper, pinType, ref OldPin, ref NewPin, ref signature);
-
-            return returnValue;
+            return ChangePIN(mdisHelper, pinType, ref OldPin, ref NewPin, ref signature);
         }
 
         public UnblockPINResult unblockPin_v1(PINType pinType, Credentials credentials, SPSignature signature)
         {
-            UnblockPINResult returnValue = UnblockPIN(mdisHelper, pinType, ref credentials, ref signature);
-
-            return returnValue;
+            return UnblockPIN(mdisHelper, pinType, ref credentials, ref signature);
         }
 
         public void finalize_v1()
